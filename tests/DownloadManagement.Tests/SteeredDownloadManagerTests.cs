@@ -7,7 +7,7 @@ using Xunit;
 
 namespace torneTec.HostCoreServer.DownloadManagement.Tests
 {
-    public sealed class SteeredDownloadManagerTests : IDisposable
+    public sealed partial class SteeredDownloadManagerTests : IDisposable
     {
         private readonly BuildFolder folder = new BuildFolder();
         private readonly SimulatedDevice device = new SimulatedDevice(
