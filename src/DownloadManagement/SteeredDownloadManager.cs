@@ -183,23 +183,8 @@ namespace torneTec.HostCoreServer.DownloadManagement
             DownloadPluginAttribute wanted = new DownloadPluginAttribute(hardwareGeneration);
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type[] types;
-                try
+                foreach (Type type in assembly.GetTypes())
                 {
-                    types = assembly.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    types = e.Types;
-                }
-
-                foreach (Type type in types)
-                {
-                    if (type == null)
-                    {
-                        continue;
-                    }
-
                     foreach (DownloadPluginAttribute attribute in type.GetCustomAttributes(typeof(DownloadPluginAttribute), false))
                     {
                         if (attribute.Match(wanted))
