@@ -31,8 +31,6 @@ namespace torneTec.HostCoreServer.DownloadManagement.ComAccess
             : this(status, progress)
 		{
             this.application = application;
-			this.status = status;
-			this.progress = progress;
 		}
 
         /// <summary>
