@@ -195,7 +195,7 @@ namespace torneTec.HostCoreServer.DownloadManagement.ComAccess
 	}
 
 	/// <summary>
-	/// Interface used to participate in the userSteered method invocation of the <c>IDLManager</c>.
+	/// Interface used to participate in the userSteered method invocation of the <c>IDownloadManager</c>.
 	/// Clients which provide this type of interface to the download manager will receive data
 	/// about the download result and may create appropriate action.
 	/// </summary>
@@ -205,7 +205,7 @@ namespace torneTec.HostCoreServer.DownloadManagement.ComAccess
     public interface IDownloadSteerer
 	{
 		/// <summary>
-		/// Load <c>argAppl</c> after unloading of an incompatible application version has been executed.
+		/// Load <c>appl</c> after unloading of an incompatible application version has been executed.
 		/// </summary>
         bool ReloadApplication(IApplication appl);
 
